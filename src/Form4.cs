@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Management;
+using System.Runtime.InteropServices;
 
 
 
@@ -15,6 +16,180 @@ namespace WindowsFormsApp1
 {
     public partial class Form4 : Form
     {
+        [StructLayout(LayoutKind.Sequential)]
+        private struct VCI_INIT_CONFIG
+        {
+            public UInt32 AccCode;
+            public UInt32 AccMask;
+            public UInt32 Reserved;
+            public byte Filter;
+            public byte Timing0;
+            public byte Timing1;
+            public byte Mode;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct VCI_CAN_OBJ
+        {
+            public UInt32 ID;
+            public UInt32 TimeStamp;
+            public byte TimeFlag;
+            public byte SendType;
+            public byte RemoteFlag;
+            public byte ExternFlag;
+            public byte DataLen;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            public byte[] Data;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+            public byte[] Reserved;
+        }
+
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_OpenDevice(UInt32 DeviceType, UInt32 DeviceInd, UInt32 Reserved);
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_CloseDevice(UInt32 DeviceType, UInt32 DeviceInd);
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_InitCAN(UInt32 DeviceType, UInt32 DeviceInd, UInt32 CANInd, ref VCI_INIT_CONFIG pInitConfig);
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_StartCAN(UInt32 DeviceType, UInt32 DeviceInd, UInt32 CANInd);
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_Transmit(UInt32 DeviceType, UInt32 DeviceInd, UInt32 CANInd, ref VCI_CAN_OBJ pSend, UInt32 Len);
+        [DllImport("ControlCAN.dll")]
+        private static extern UInt32 VCI_Receive(UInt32 DeviceType, UInt32 DeviceInd, UInt32 CANInd, ref VCI_CAN_OBJ pReceive, UInt32 Len, Int32 WaitTime);
+
+        // Request CAN ID of each type: 0 gear settings, 1 ECU, 2 bench board 1, 3 bench board 2.
+        // Every reply comes on its request ID + 8.
+        private static readonly UInt32[] _gCanIdArr = { 0x700, 0x701, 0x702, 0x703 };
+
+        UInt32 m_devtype = 4;
+        UInt32 m_devind = 0;
+        int m_bOpen = 0;
+
+        int TestCount = 0;
+        int[,] _gConfigArr = new int[32, 6];
+        int _gDownStatus = 0;
+        string _gCheckSumStr = "";
+        byte[] _gCanDataBuf2 = new byte[4096];
+        double[] ParaArr2 = new double[30];
+
+        bool _gSendTPSdata = false;
+        bool _gTPSCAL = false;
+        int _gtabControlID = 0;
+        UInt16 _gMANG;
+        UInt16 _gCONF;
+        ThreadStart childref3;
+        Thread childThread3;
+
+        string _gFilePath = "";
+        string _gFileString1 = "";
+        string _gFileString2 = "";
+        UInt32 _gECUFileCheckSum1 = 0;
+        UInt32 _gECUFileCheckSum2 = 0;
+
+        public Form4()
+        {
+            InitializeComponent();
+        }
+
+        private void SetValue_checkedListBox1(string str, int index)
+        {
+            checkedListBox1.SetItemChecked(index, Convert.ToInt32(str) == 1);
+        }
+
+        private int GetNumWithStr(string str)
+        {
+            int Num = 0;
+            foreach (char c in str)
+            {
+                if (c >= '0' && c <= '9')
+                    Num = Num * 10 + (c - '0');
+            }
+            return Num;
+        }
+
+        private void Print_Func(string str)
+        {
+            textBox1.AppendText(str + Environment.NewLine);
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            _gtabControlID = tabControl1.SelectedIndex;
+        }
+
+        private static string ToHexStr(byte[] Data, int Start, int Count)
+        {
+            return BitConverter.ToString(Data, Start, Count).Replace("-", "").ToLower();
+        }
+
+        private int SendCanFrame(UInt32 ID, string HexStr)
+        {
+            VCI_CAN_OBJ obj = new VCI_CAN_OBJ();
+            obj.ID = ID;
+            obj.DataLen = (byte)(HexStr.Length / 2);
+            obj.Data = new byte[8];
+            obj.Reserved = new byte[3];
+            for (int i = 0; i < obj.DataLen; i++)
+                obj.Data[i] = Convert.ToByte(HexStr.Substring(i * 2, 2), 16);
+            return (int)VCI_Transmit(m_devtype, m_devind, 0, ref obj, 1);
+        }
+
+        /// <summary>
+        /// Sends the hex text as one ISO 15765-2 single frame on the type's request ID and returns
+        /// what VCI_Transmit returns: nonzero when it was sent.
+        /// </summary>
+        private int SendCanCommd(string HexStr, int type)
+        {
+            return SendCanFrame(_gCanIdArr[type], (HexStr.Length / 2).ToString("x2") + HexStr);
+        }
+
+        /// <summary>
+        /// Takes the frames waiting for the type's reply ID and returns the payloads of the whole
+        /// messages as lowercase hex text in arrival order, "" when none.
+        /// </summary>
+        private string RecMsg(int type)
+        {
+            UInt32 RecID = _gCanIdArr[type] + 8;
+            string RecStr = "";
+            VCI_CAN_OBJ obj = new VCI_CAN_OBJ();
+            obj.Data = new byte[8];
+            obj.Reserved = new byte[3];
+
+            while (VCI_Receive(m_devtype, m_devind, 0, ref obj, 1, 0) > 0)
+            {
+                if (obj.ID != RecID)
+                    continue;
+                if ((obj.Data[0] >> 4) == 0)
+                    RecStr += ToHexStr(obj.Data, 1, obj.Data[0] & 0x0f);
+                else if ((obj.Data[0] >> 4) == 1)
+                {
+                    // A first frame: the flow control frame asks for the consecutive frames,
+                    // which are awaited for half a second at most.
+                    int MsgLen = (obj.Data[0] & 0x0f) * 256 + obj.Data[1];
+                    string MsgStr = ToHexStr(obj.Data, 2, 6);
+                    SendCanFrame(_gCanIdArr[type], "300000");
+                    for (int Wait = 0; (MsgStr.Length < MsgLen * 2) && (Wait < 50);)
+                    {
+                        if (VCI_Receive(m_devtype, m_devind, 0, ref obj, 1, 0) == 0)
+                        {
+                            Wait++;
+                            Thread.Sleep(10);
+                        }
+                        else if ((obj.ID == RecID) && ((obj.Data[0] >> 4) == 2))
+                            MsgStr += ToHexStr(obj.Data, 1, 7);
+                    }
+                    if (MsgStr.Length >= MsgLen * 2)
+                        RecStr += MsgStr.Substring(0, MsgLen * 2);
+                }
+            }
+            return RecStr;
+        }
+
+        private int Check_PR(string pr_msg, int type)
+        {
+            return Check_PRhwithString(pr_msg, type).StartsWith(pr_msg, StringComparison.Ordinal) ? 1 : 0;
+        }
+
         private void button3_Click(object sender, EventArgs e)
         {
 
@@ -1258,6 +1433,7 @@ namespace WindowsFormsApp1
             if (childThread3 == null)
             {
                 childThread3 = new Thread(childref3);
+                childThread3.IsBackground = true;
                 childThread3.Start();
             }
             else
@@ -1319,6 +1495,91 @@ namespace WindowsFormsApp1
         private void button13_Click(object sender, EventArgs e)
         {
             TestCase3();
+        }
+
+        private void getTPSData()
+        {
+            SendCanCommd("2105", 1);
+            string k2 = Check_PRhwithString("6105", 1);
+
+            // 61 05 is followed by MANG and CONF, 16 bits each with the high byte first.
+            if ((k2.Length < 12) || (k2.Substring(0, 4) != "6105"))
+                return;
+
+            Invoke((MethodInvoker)delegate
+            {
+                // While checkBox9 is checked the boxes hold the values being typed.
+                if (!checkBox9.Checked)
+                {
+                    textBox26.Text = Convert.ToUInt16(k2.Substring(4, 4), 16).ToString();
+                    textBox25.Text = Convert.ToUInt16(k2.Substring(8, 4), 16).ToString();
+                }
+            });
+        }
+
+        private void sendTPSData()
+        {
+            SendCanCommd("3b05" + _gMANG.ToString("x4") + _gCONF.ToString("x4"), 1);
+            int k2 = Check_PR("7b05", 1);
+
+            Invoke((MethodInvoker)delegate
+            {
+                textBox27.Text = (k2 == 1) ? "标定成功" : "标定失败";
+                button33.Enabled = true;
+            });
+        }
+
+        /// <summary>
+        /// Runs each used #CONFIG row: sets engine speed (output 1, VR) and vehicle speed
+        /// (output 2, VSS) on the bench, reads them back from the ECU and judges them against
+        /// #Speed_ERR_Value.
+        /// </summary>
+        private void TestCase3()
+        {
+            int StepCount = 0;
+            bool AllPass = true;
+
+            for (int k = 0; k < TestCount; k++)
+            {
+                if (_gConfigArr[k, 0] != 1)
+                    continue;
+
+                double ErrValue = Convert.ToDouble(Para_textBox3.Text);
+                textBox2.Text = "1";
+                textBox4.Text = _gConfigArr[k, 3].ToString();
+                button12_Click(null, null);
+                textBox2.Text = "2";
+                textBox4.Text = _gConfigArr[k, 4].ToString();
+                button12_Click(null, null);
+
+                for (int i = 0; i < 30; i++)
+                    ParaArr2[i] = 0;
+                button11_Click(null, null);
+
+                string VRStr = (Math.Abs(ParaArr2[8] - _gConfigArr[k, 3]) <= ErrValue) ? "OK" : "NG";
+                string VSSStr = (Math.Abs(ParaArr2[10] - _gConfigArr[k, 4]) <= ErrValue) ? "OK" : "NG";
+                string Result = ((VRStr == "OK") && (VSSStr == "OK")) ? "OK" : "NG";
+
+                StepCount++;
+                if (Result != "OK")
+                    AllPass = false;
+
+                Print_Func("Step" + _gConfigArr[k, 1] + " 转速 " + _gConfigArr[k, 3] + "/" + ParaArr2[8]
+                    + " VSS " + _gConfigArr[k, 4] + "/" + ParaArr2[10] + " " + Result);
+
+                // ID, time, then the 32 channels: VR and VSS are the second and third.
+                if (checkBox3.Checked)
+                    File.AppendAllText(_gFilePath, _gConfigArr[k, 1] + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                        + ",," + VRStr + "," + VSSStr + new string(',', 29) + Environment.NewLine);
+            }
+
+            if ((StepCount > 0) && AllPass)
+            {
+                Test_textBox2.BackColor = Color.Green;
+                Test_textBox2.Text = "Pass";
+            }
+            else
+                button2_Click_1(null, null);
         }
 
         /// <summary>
