@@ -276,7 +276,7 @@ namespace WindowsFormsApp1.Tests
             Click("button31");
             Call("SendCanCommd", "3b0500c80064", 1);
             Call("Check_PR", "7b05", 1);
-            OpenTpsPage();
+            Get<TabControl>("tabControl1").SelectedIndex = 3;
             WaitFor(() => Text("textBox26") == "200");
             Click("button32");
             Assert.Equal("200", Text("textBox26"));
