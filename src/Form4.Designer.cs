@@ -181,7 +181,7 @@ namespace WindowsFormsApp1
             "EOV3",
             "9958EN",
             "IAC2",
-            "IAC2",
+            "IAC3",
             "IAC_IO",
             "TPS2",
             "TPS3",

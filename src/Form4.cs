@@ -373,7 +373,7 @@ namespace WindowsFormsApp1
                             SetValue_checkedListBox1(aryLine[1], 32);
                         }
 
-                        else if (aryLine[0] == "#IAC2_isEnable")
+                        else if (aryLine[0] == "#IAC3_isEnable")
                         {
                             SetValue_checkedListBox1(aryLine[1], 33);
                         }
@@ -777,7 +777,7 @@ namespace WindowsFormsApp1
                 {
                     // Only S1, S2 and S3 data records contribute; every other record type is
                     // passed over.
-                    if ((line.Substring(0, 2) == "S3") || (line.Substring(0, 2) == "S2") || (line.Substring(0, 2) == "S1"))
+                    if (line.StartsWith("S3") || line.StartsWith("S2") || line.StartsWith("S1"))
                     {
                         UInt32 CanLen = 0;
 
@@ -791,6 +791,7 @@ namespace WindowsFormsApp1
                         if (count != (line.Length - 4) / 2)
                         {
                             _gFileString1 = "";
+                            sr.Close();
                             return;
                         }
                         // Converts every byte from the count field onward, so CanDataBuf holds
@@ -815,6 +816,7 @@ namespace WindowsFormsApp1
                         if (sum2 != CanDataBuf[k])
                         {
                             _gFileString1 = "";
+                            sr.Close();
                             return;
                         }
 
@@ -864,7 +866,7 @@ namespace WindowsFormsApp1
                 {
                     // Same record rules as the first file; the results are kept in _gFileString2
                     // and _gECUFileCheckSum2, separate from the first file's.
-                    if ((line.Substring(0, 2) == "S3") || (line.Substring(0, 2) == "S2") || (line.Substring(0, 2) == "S1"))
+                    if (line.StartsWith("S3") || line.StartsWith("S2") || line.StartsWith("S1"))
                     {
                         UInt32 CanLen = 0;
 
@@ -873,6 +875,7 @@ namespace WindowsFormsApp1
                         if (count != (line.Length - 4) / 2)
                         {
                             _gFileString2 = "";
+                            sr.Close();
                             return;
                         }
                         for (k2 = 2; k2 < line.Length; k2 += 2)
@@ -890,6 +893,7 @@ namespace WindowsFormsApp1
                         if (sum2 != CanDataBuf[k])
                         {
                             _gFileString2 = "";
+                            sr.Close();
                             return;
                         }
 

@@ -113,11 +113,11 @@ namespace WindowsFormsApp1.Tests
         {
             var list = Get<CheckedListBox>("checkedListBox1");
             list.SetItemChecked(0, true);
-            LoadConfig("#Sensor_Supply_isEnable,0", "#VR_isEnable,1", "#IAC_IO_isEnable,1", "#INJ3_isEnable,1",
+            LoadConfig("#Sensor_Supply_isEnable,0", "#VR_isEnable,1", "#IAC3_isEnable,1", "#IAC_IO_isEnable,1", "#INJ3_isEnable,1",
                 "#Gears_Value,5", "#TMR_1,12", "#SingleGears,1", "#SpeedLimit,1",
                 "#CONFIG,Step12,5,800,20,0", "#CONFIG,Step13,40,900,30,0", "#CONFIG,第14步,6,1500,60,7");
 
-            Assert.Equal(new[] { 1, 34, 44 }, list.CheckedIndices.Cast<int>());
+            Assert.Equal(new[] { 1, 33, 34, 44 }, list.CheckedIndices.Cast<int>());
             Assert.Equal("5", Text("Para_textBox1"));
             Assert.Equal("12", Text("TMR_textBox1"));
             Assert.True(Get<CheckBox>("SingleGears_checkBox").Checked);
