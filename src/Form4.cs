@@ -1328,22 +1328,22 @@ namespace WindowsFormsApp1
             string ParaStr = "1801";
             // Both fields parse as 16-bit unsigned, so negative text, values above 65535 or
             // non-numbers throw before anything is sent.
-            int AAA = Convert.ToUInt16(textBox4.Text);
-            int BBB = Convert.ToUInt16(textBox2.Text);
+            int OutputValue = Convert.ToUInt16(textBox4.Text);
+            int OutputIndex = Convert.ToUInt16(textBox2.Text);
             int TypeNum = 2;
 
             // Indexes 16 and above go out on type 3 as the index minus 16, while 0 to 15 stay on
             // type 2. Index 18 sends 02 on type 3.
-            if (BBB >= 16)
+            if (OutputIndex >= 16)
             {
-                BBB -= 16;
+                OutputIndex -= 16;
                 TypeNum = 3;
             }
-            ParaStr = Convert.ToString(BBB, 16).PadLeft(2, '0');
+            ParaStr = Convert.ToString(OutputIndex, 16).PadLeft(2, '0');
 
-            // AAA fills two bytes as four lowercase hex digits. 1000 gives 03e8, so with index 2
+            // The value fills two bytes as four lowercase hex digits. 1000 gives 03e8, so with index 2
             // the request is 0c0203e8 and the expected reply 4c0203e8.
-            ParaStr += Convert.ToString(AAA, 16).PadLeft(4, '0');
+            ParaStr += Convert.ToString(OutputValue, 16).PadLeft(4, '0');
 
             DataStr2 = "0c" + ParaStr;
 
