@@ -1257,7 +1257,7 @@ namespace WindowsFormsApp1
 
         private void button11_Click(object sender, EventArgs e)
         {
-            string k2;
+            string PR_Recv;
 
             string DataStr = "7103";
             string pc_str;
@@ -1273,19 +1273,19 @@ namespace WindowsFormsApp1
 
             }
 
-            k2 = Check_PRhwithString(DataStr, 1);
+            PR_Recv = Check_PRhwithString(DataStr, 1);
 
             // Fewer than 20 hex characters, that is ten bytes, is too short to decode and leaves
             // ParaArr2 as it was.
-            if (k2.Length < 20)
+            if (PR_Recv.Length < 20)
                 return;
 
             int k;
             int i = 0;
 
-            for (k = 0; k < k2.Length; k += 2)
+            for (k = 0; k < PR_Recv.Length; k += 2)
             {
-                _gCanDataBuf2[i++] = Convert.ToByte(k2.Substring(k, 2), 16);
+                _gCanDataBuf2[i++] = Convert.ToByte(PR_Recv.Substring(k, 2), 16);
 
 
             }
@@ -1299,7 +1299,7 @@ namespace WindowsFormsApp1
             }
             // Starts at byte 2 to skip the 61 04 header and reads 16-bit pairs with the high byte
             // first. The bound keeps k+1 inside the received bytes.
-            for (k = 2; k < (k2.Length - 2) / 2; k += 2)
+            for (k = 2; k < (PR_Recv.Length - 2) / 2; k += 2)
             {
                 // The first eight values are scaled by 3.3/1024: raw 512 gives 1.65.
                 if (j < 8)
@@ -1504,10 +1504,10 @@ namespace WindowsFormsApp1
         private void getTPSData()
         {
             SendCanCommd("2105", 1);
-            string k2 = Check_PRhwithString("6105", 1);
+            string PR_Recv = Check_PRhwithString("6105", 1);
 
             // 61 05 is followed by MANG and CONF, 16 bits each with the high byte first.
-            if ((k2.Length < 12) || (k2.Substring(0, 4) != "6105"))
+            if ((PR_Recv.Length < 12) || (PR_Recv.Substring(0, 4) != "6105"))
                 return;
 
             Invoke((MethodInvoker)delegate
@@ -1515,8 +1515,8 @@ namespace WindowsFormsApp1
                 // While checkBox9 is checked the boxes hold the values being typed.
                 if (!checkBox9.Checked)
                 {
-                    textBox26.Text = Convert.ToUInt16(k2.Substring(4, 4), 16).ToString();
-                    textBox25.Text = Convert.ToUInt16(k2.Substring(8, 4), 16).ToString();
+                    textBox26.Text = Convert.ToUInt16(PR_Recv.Substring(4, 4), 16).ToString();
+                    textBox25.Text = Convert.ToUInt16(PR_Recv.Substring(8, 4), 16).ToString();
                 }
             });
         }
