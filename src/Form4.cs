@@ -670,7 +670,6 @@ namespace WindowsFormsApp1
             int k2;
             string DataStr = "7101";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -689,10 +688,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "00";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -720,7 +718,6 @@ namespace WindowsFormsApp1
 
             string DataStr = "7102";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -734,10 +731,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "01";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -976,7 +972,6 @@ namespace WindowsFormsApp1
 
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -990,10 +985,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "03";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -1019,7 +1013,6 @@ namespace WindowsFormsApp1
 
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -1033,10 +1026,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "03";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -1062,7 +1054,6 @@ namespace WindowsFormsApp1
 
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -1076,10 +1067,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "02";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -1106,7 +1096,6 @@ namespace WindowsFormsApp1
 
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             Int64 ParaInt;
 
@@ -1120,10 +1109,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4301" + ParaStr + "01";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 0);
+            k = SendCanCommd(DataStr2, 0);
 
             if (k == 0)
             {
@@ -1149,17 +1137,15 @@ namespace WindowsFormsApp1
 
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
 
             // On type 2 the expected reply prefix is the request text itself.
             DataStr2 = "0a01";
 
             DataStr = "0a01";
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, 2);
+            k = SendCanCommd(DataStr2, 2);
 
             if (k == 0)
             {
@@ -1324,7 +1310,6 @@ namespace WindowsFormsApp1
             int k2;
             string DataStr = "7103";
             string DataStr2 = "";
-            string pc_str;
             string ParaStr = "1801";
             // Both fields parse as 16-bit unsigned, so negative text, values above 65535 or
             // non-numbers throw before anything is sent.
@@ -1349,10 +1334,9 @@ namespace WindowsFormsApp1
 
             DataStr = "4c" + ParaStr;
 
-            pc_str = DataStr2;
 
 
-            k = SendCanCommd(pc_str, TypeNum);
+            k = SendCanCommd(DataStr2, TypeNum);
 
             // Unlike the other senders, this one awaits the reply only when SendCanCommd returns
             // nonzero. A zero from either call resets _gDownStatus.
