@@ -1289,15 +1289,15 @@ namespace WindowsFormsApp1
             {
                 // The first eight values are scaled by 3.3/1024: raw 512 gives 1.65.
                 if (j < 8)
-                    ParaArr2[j++] = 1.0 * (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) / 1024.0 * 3.3;
+                    ParaArr2[j++] = (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) / 1024.0 * 3.3;
                 else
                 {
                     // From the ninth value on, slots alternate. Even j multiplies by 0.25, so raw
                     // 3200 gives 800. Odd j divides by 327.68, so raw 32768 gives 100.
                     if (j % 2 != 0)
-                        ParaArr2[j++] = 1.0 * (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) / 327.68;
+                        ParaArr2[j++] = (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) / 327.68;
                     else
-                        ParaArr2[j++] = 1.0 * (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) * 0.25;
+                        ParaArr2[j++] = (_gCanDataBuf2[k] * 256 + _gCanDataBuf2[k + 1]) * 0.25;
                 }
 
 
